@@ -20,3 +20,51 @@ public enum BonusType
 	REFERRAL = 3,
 	VIP = 4
 }
+
+/// <summary>
+/// A bonus the player is granted; its reward goes into the wallet.
+/// </summary>
+public abstract class Bonus
+{
+	public readonly string bonusId;
+	public readonly BonusType bonusType;
+
+	protected Bonus(string bonusId, BonusType bonusType)
+	{
+		this.bonusId = bonusId;
+		this.bonusType = bonusType;
+	}
+
+	/// <summary>
+	/// The reward of a bonus that has one, else null.
+	/// </summary>
+	public virtual Reward GetReward()
+	{
+		return null;
+	}
+
+	/// <summary>
+	/// The reward of a streak day, for a bonus that has them, else null.
+	/// </summary>
+	public virtual Reward GetReward(int day)
+	{
+		return null;
+	}
+
+	protected virtual Reward GetReward(BonusHistoryHolder historyHolder)
+	{
+		return GetReward();
+	}
+
+	/// <summary>
+	/// Grants the reward that the history calls for.
+	/// </summary>
+	public void Process(BonusHistoryHolder historyHolder)
+	{
+		Reward reward = GetReward(historyHolder);
+		if (reward != null)
+		{
+			reward.Grant(TransactionType.Bonus);
+		}
+	}
+}

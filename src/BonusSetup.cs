@@ -182,8 +182,9 @@ public static class BonusSetup
 						}
 					} else if (now - used > 1)
 					{
+						// A gap of two or more days starts the streak again from its first day.
 						bonusHistory.lastUsed = DateTime.UtcNow;
-						bonusHistory.chainedUse++;
+						bonusHistory.chainedUse = 0;
 					} else if (now == used)
 					{
 						bonusHistory.chainedUse++;

@@ -424,7 +424,7 @@ public class Cell
     {
         if (candy != null && candy.CanBeAffectedWithSplash())
         {
-            candy.Burn(true, BurnKind.Direct);
+            candy.Burn(true, BurnKind.Direct, 0);
         }
         if (cage)
         {

@@ -42,7 +42,7 @@ public class EditorGui{
 	private static Texture[] countKindsArray;
 
     internal static LevelConfig level;
-    private static Section currentSection = new Section();
+    private static LevelConfig currentSection { get { return level; } }
 
     static EditorGui()
     {
@@ -227,9 +227,9 @@ public class EditorGui{
     private static void EditOptions(LevelConfig level, Action save, Func<GameObject,Texture2D> getTexture2D, GamePrefabs prefabs) {
         scrollPosition = GUILayout.BeginScrollView(scrollPosition);
         GUILayout.BeginVertical();
-        StringField("LevelAuthor", ref level.author, save, x => { Utils.LimitLength(x, 40); return x; });
-        StringField("LevelAuthorEmail", ref level.authorEmail, save, x => { Utils.LimitLength(x, 50); return x; });
-        StringField("LevelDescription", ref level.description, save, x => { Utils.LimitLength(x, 200); return x; });
+        StringField("LevelAuthor", ref level.author, save, x => Utils.LimitLength(x, 40));
+        StringField("LevelAuthorEmail", ref level.authorEmail, save, x => Utils.LimitLength(x, 50));
+        StringField("LevelDescription", ref level.description, save, x => Utils.LimitLength(x, 200));
         IntField("EditorMoveLimit", ref level.MoveLimit, save);
         IntField("EditorTimeLimit", ref level.TimeLimit, save);
         EditOptionCustom(level, save);

@@ -67,7 +67,7 @@ public class HarvestCandy : CandyObject
 
 	public override bool CanFallDiagonalHighPriority()
 	{
-		if (fallDirection == FallDirection.NoDirection)
+		if (fallDirection == FallDirection.None)
 		{
 			return CanFallDiagonal();
 		}
@@ -78,7 +78,7 @@ public class HarvestCandy : CandyObject
 
 	public override bool CheckFallDiagonalHighPriority()
 	{
-		if (fallDirection == FallDirection.NoDirection)
+		if (fallDirection == FallDirection.None)
 		{
 			return CheckFallDiagonal();
 		}

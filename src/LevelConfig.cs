@@ -302,6 +302,19 @@ public class LevelConfig : LevelConfigBoard {
 	/// </summary>
 	public string GetItemCountDescription(ItemCount item)
 	{
+		int count = GetTargetCount(item);
+		switch (item.ItemKind)
+		{
+		case ItemKind.None: return count + " [" + GameLogic.GetSprite(item.ItemKind, item.Color) + "]" + " " + Localization.Get("ItemKind" + item.ItemKind);
+		// The key for normal items includes the colour, so each colour needs its own localization
+		// key.
+		case ItemKind.Normal: return count + " [" + GameLogic.GetSprite(item.ItemKind, item.Color ) + "]" + " " + LanguageUtils.GetUnits(count, "ItemKind" + item.ItemKind + item.Color, null);
+		default: return count + " [" + GameLogic.GetSprite(item.ItemKind, item.Color) + "]" + " " + LanguageUtils.GetUnits(count, "ItemKind" + item.ItemKind, null);
+		}
+	}
+
+	public int GetTargetCount(ItemCount item)
+	{
 		int count = item.Count;
 		if (count < 0)
 		{
@@ -318,16 +331,7 @@ public class LevelConfig : LevelConfigBoard {
 				}
 			}
 		}
-		
-		switch (item.ItemKind)
-		{
-		case ItemKind.None: return count + " [" + GameLogic.GetSprite(item.ItemKind, item.Color) + "]" + " " + Localization.Get("ItemKind" + item.ItemKind);
-		// The key for normal items includes the colour, so each colour needs its own localization
-		// key.
-		case ItemKind.Normal: return count + " [" + GameLogic.GetSprite(item.ItemKind, item.Color ) + "]" + " " + LanguageUtils.GetUnits(count, "ItemKind" + item.ItemKind + item.Color, null);
-		default: return count + " [" + GameLogic.GetSprite(item.ItemKind, item.Color) + "]" + " " + LanguageUtils.GetUnits(count, "ItemKind" + item.ItemKind, null);
-		}
-		
+		return count;
 	}
 	
 	/// <summary>

@@ -83,7 +83,7 @@ public class NormalCandy : ColorCandy
     {
         return effect == BurnEffect.Star ? ItemKind.StarEffect :
             effect == BurnEffect.Quad ? ItemKind.QuadEffect :
-            effect == BurnEffect.Cross ? ItemKind.CrossEffect :
+            effect == BurnEffect.Cross ? ItemKind.Cross :
             effect == BurnEffect.Horizontal ? ItemKind.HorizontalEffect :
             effect == BurnEffect.Vertical ? ItemKind.VericalEffect :
             ItemKind.Normal;

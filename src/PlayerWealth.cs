@@ -1,4 +1,5 @@
 using System;
+using WealthType = ResourceType;
 
 /// <summary>
 /// Player resources such as currency and enchants, plus lives that refill over time.

@@ -1,0 +1,5 @@
+using System.Collections.Generic;
+
+public class DictionaryFixed<K, V> : Dictionary<K, V>
+{
+}

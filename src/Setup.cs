@@ -1,0 +1,6 @@
+/// <summary>
+/// Base of the setup classes.
+/// </summary>
+public class Setup
+{
+}

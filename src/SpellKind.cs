@@ -1,0 +1,13 @@
+/// <summary>
+/// Boosters the player buys with rubies.
+/// </summary>
+public enum SpellKind
+{
+	TimeFreeze,
+	AddMoves,
+	AddTime,
+	Shuffle,
+	QuadKiller,
+	StarEffect,
+	Killer
+}

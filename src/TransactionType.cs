@@ -1,0 +1,8 @@
+/// <summary>
+/// Why the player's wealth changed.
+/// </summary>
+public enum TransactionType
+{
+	Bonus,
+	Booster
+}
