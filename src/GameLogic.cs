@@ -153,9 +153,12 @@ public class GameLogic : MonoBehaviour
 		{
 			Lose(LostCondition.TimeOut, null);
 		}
-		else if (The.level.MoveLimit > 0 && movesLeft <= 0 && loseTimer <= 0)
+		else if (The.level.MoveLimit > 0 && movesLeft <= 0)
 		{
-			Lose(LostCondition.MovesOut, null);
+			if (loseTimer <= 0)
+			{
+				Lose(LostCondition.MovesOut, null);
+			}
 		}
 		else if (!boardChecked && playing)
 		{
