@@ -138,6 +138,11 @@ public class PieceTests
 		Assert.Equal(1, The.gameLogic.TotalNoOfMovingJellies);
 		Assert.DoesNotContain("G~", At(1, 1));
 		Assert.Contains("~", Levels.Board());
+
+		player = Levels.Play(Still("R~ R G", "R G B"));
+		player.Command("chain 1,0 0,0 0,1");
+		Assert.Equal(0, The.gameLogic.TotalNoOfMovingJellies);
+		Assert.DoesNotContain("~", Levels.Board());
 	}
 
 	[Fact]
