@@ -97,7 +97,7 @@ namespace Boomlagoon.JSON
 		internal static string Text(System.Action<Utf8JsonWriter> write)
 		{
 			var stream = new MemoryStream();
-			using (var w = new Utf8JsonWriter(stream))
+			using (var w = new Utf8JsonWriter(stream, new JsonWriterOptions { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }))
 			{
 				write(w);
 			}

@@ -88,7 +88,7 @@ namespace UnityEngine
 
 		public static void SaveFile(string path)
 		{
-			File.WriteAllText(path, JsonSerializer.Serialize(values));
+			File.WriteAllText(path, JsonSerializer.Serialize(values, new JsonSerializerOptions { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }));
 		}
 	}
 
