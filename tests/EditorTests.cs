@@ -62,8 +62,8 @@ public class EditorTests
 		Run(player, "press Lives", "type BombRed1 5");
 		Assert.Equal(5, Saved().GetCell(0, 0).lives);
 		Levels.Play(file);
-		Assert.Contains("RB5", Levels.Board());
-		Assert.Contains("j", Levels.Board());
+		Assert.StartsWith("R", Levels.Row(0));
+		Assert.Contains("Gj Y@ O :: .. #", Levels.Row(0));
 	}
 
 	[Fact]
