@@ -28,19 +28,21 @@ public abstract class Bonus
 {
 	public readonly string bonusId;
 	public readonly BonusType bonusType;
+	private readonly Reward reward;
 
-	protected Bonus(string bonusId, BonusType bonusType)
+	protected Bonus(string bonusId, BonusType bonusType, Reward reward)
 	{
 		this.bonusId = bonusId;
 		this.bonusType = bonusType;
+		this.reward = reward;
 	}
 
 	/// <summary>
 	/// The reward of a bonus that has one, else null.
 	/// </summary>
-	public virtual Reward GetReward()
+	public Reward GetReward()
 	{
-		return null;
+		return reward;
 	}
 
 	/// <summary>

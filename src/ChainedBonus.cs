@@ -8,7 +8,7 @@ public class ChainedBonus : Bonus
 	public readonly int days;
 	private readonly List<Reward> rewards;
 
-	public ChainedBonus(string bonusId, List<Reward> rewards, int days) : base(bonusId, BonusType.PER_DAY_CHAINED)
+	public ChainedBonus(string bonusId, List<Reward> rewards, int days) : base(bonusId, BonusType.PER_DAY_CHAINED, null)
 	{
 		this.rewards = rewards;
 		this.days = days;

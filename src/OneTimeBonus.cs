@@ -1,14 +1,6 @@
 public class OneTimeBonus : Bonus
 {
-	private readonly Reward reward;
-
-	public OneTimeBonus(string bonusId, Reward reward) : base(bonusId, BonusType.ONE_TIME)
+	public OneTimeBonus(string bonusId, Reward reward) : base(bonusId, BonusType.ONE_TIME, reward)
 	{
-		this.reward = reward;
-	}
-
-	public override Reward GetReward()
-	{
-		return reward;
 	}
 }

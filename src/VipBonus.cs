@@ -3,15 +3,7 @@
 /// </summary>
 public class VipBonus : Bonus
 {
-	private readonly Reward reward;
-
-	public VipBonus(string bonusId, Reward reward) : base(bonusId, BonusType.VIP)
+	public VipBonus(string bonusId, Reward reward) : base(bonusId, BonusType.VIP, reward)
 	{
-		this.reward = reward;
-	}
-
-	public override Reward GetReward()
-	{
-		return reward;
 	}
 }

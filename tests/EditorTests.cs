@@ -8,7 +8,7 @@ public class EditorTests
 
 	private static Player Open()
 	{
-		file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+		file = Levels.NewFile();
 		var player = new Player(GameKind.Editor, file, TextWriter.Null);
 		player.Command("press Palette");
 		return player;

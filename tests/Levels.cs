@@ -35,8 +35,22 @@ public static class Levels
 		{
 			options(level);
 		}
-		string path = Path.GetTempFileName();
+		string path = NewFile();
 		File.WriteAllText(path, level.Serialize());
+		return path;
+	}
+
+	private static int files;
+
+	/// <summary>
+	/// A fresh path in the tests' own folder, which each run overwrites.
+	/// </summary>
+	public static string NewFile()
+	{
+		string folder = Path.Combine(Path.GetTempPath(), "game-tests");
+		Directory.CreateDirectory(folder);
+		string path = Path.Combine(folder, "level" + files++ + ".json");
+		File.Delete(path);
 		return path;
 	}
 
