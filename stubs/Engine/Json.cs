@@ -114,16 +114,6 @@ namespace Boomlagoon.JSON
 			values.Add(value);
 		}
 
-		public int Length
-		{
-			get { return values.Count; }
-		}
-
-		public JSONValue this[int index]
-		{
-			get { return values[index]; }
-		}
-
 		public IEnumerator<JSONValue> GetEnumerator()
 		{
 			return values.GetEnumerator();
@@ -186,11 +176,6 @@ namespace Boomlagoon.JSON
 		{
 			values.RemoveAll(p => p.Key == key);
 			values.Add(new KeyValuePair<string, JSONValue>(key, value));
-		}
-
-		public bool ContainsKey(string key)
-		{
-			return GetValue(key) != null;
 		}
 
 		public JSONValue GetValue(string key)

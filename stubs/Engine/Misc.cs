@@ -68,11 +68,6 @@ namespace UnityEngine
 			values[key] = value.ToString();
 		}
 
-		public static bool HasKey(string key)
-		{
-			return values.ContainsKey(key);
-		}
-
 		public static void DeleteAll()
 		{
 			values.Clear();
@@ -121,13 +116,6 @@ namespace UnityEngine
 		public void SetColor(string propertyName, Color color)
 		{
 			colors[propertyName] = color;
-		}
-
-		public Color GetColor(string propertyName)
-		{
-			Color color;
-			colors.TryGetValue(propertyName, out color);
-			return color;
 		}
 	}
 

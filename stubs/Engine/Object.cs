@@ -339,16 +339,6 @@ namespace UnityEngine
 			get { return parentTransform == null ? localPosition : parentTransform.position + localPosition; }
 			set { localPosition = parentTransform == null ? value : value - parentTransform.position; }
 		}
-
-		public int childCount
-		{
-			get { return children.Count; }
-		}
-
-		public Transform GetChild(int index)
-		{
-			return children[index];
-		}
 	}
 
 	public class Behaviour : Component
@@ -433,16 +423,6 @@ namespace UnityEngine
 		public void CancelInvoke(string methodName)
 		{
 			FrameDriver.invokes.RemoveAll(i => ReferenceEquals(i.owner, this) && i.methodName == methodName);
-		}
-
-		public void CancelInvoke()
-		{
-			FrameDriver.invokes.RemoveAll(i => ReferenceEquals(i.owner, this));
-		}
-
-		public bool IsInvoking(string methodName)
-		{
-			return FrameDriver.invokes.Any(i => ReferenceEquals(i.owner, this) && i.methodName == methodName);
 		}
 	}
 
