@@ -136,7 +136,18 @@ namespace UnityEngine
 			while (c.stack.Count > 0)
 			{
 				IEnumerator e = c.stack.Peek();
-				if (!e.MoveNext())
+				bool more;
+				try
+				{
+					more = e.MoveNext();
+				}
+				catch (System.Exception exception)
+				{
+					// As in Unity, the exception is logged and the coroutine ends.
+					Debug.LogError(exception);
+					break;
+				}
+				if (!more)
 				{
 					c.stack.Pop();
 					continue;

@@ -260,7 +260,7 @@ namespace UnityEngine
 				MethodInfo m = Lifecycle.Find(c.GetType(), methodName);
 				if (m != null && m.GetParameters().Length == 0)
 				{
-					m.Invoke(c, null);
+					Lifecycle.Call(c, methodName);
 				}
 			}
 		}
@@ -449,6 +449,9 @@ namespace UnityEngine
 			return result;
 		}
 
+		/// <summary>
+		/// As in Unity, an exception in a message is logged and the frame goes on.
+		/// </summary>
 		internal static void Call(Component c, string methodName)
 		{
 			MethodInfo m = Find(c.GetType(), methodName);
@@ -460,14 +463,9 @@ namespace UnityEngine
 				}
 				catch (TargetInvocationException e)
 				{
-					ExceptionDispatchInfoThrow(e.InnerException);
+					Debug.LogError(e.InnerException);
 				}
 			}
-		}
-
-		internal static void ExceptionDispatchInfoThrow(Exception e)
-		{
-			System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e).Throw();
 		}
 	}
 }
