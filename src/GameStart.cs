@@ -54,24 +54,28 @@ public class GameStart : MonoBehaviour
 	{
 		foreach (FieldInfo field in typeof(SoundFxManager).GetFields())
 		{
-			int count = field.Name == "NormalBurn" ? 6 : 9;
-			var clips = new List<AudioClip>();
-			for (int i = 0; i < count; i++)
-			{
-				clips.Add(new AudioClip { name = field.FieldType == typeof(AudioClip) ? field.Name : field.Name + i });
-			}
 			if (field.FieldType == typeof(AudioClip))
 			{
-				field.SetValue(sounds, clips[0]);
+				field.SetValue(sounds, new AudioClip { name = field.Name });
 			}
 			else if (field.FieldType == typeof(AudioClip[]))
 			{
-				field.SetValue(sounds, field.Name == "NormalBurn" ? clips.ToArray() : new[] { clips[0] });
+				field.SetValue(sounds, Clips(field.Name, field.Name == "NormalBurn" ? 6 : 1).ToArray());
 			}
 			else if (field.FieldType == typeof(List<AudioClip>))
 			{
-				field.SetValue(sounds, clips);
+				field.SetValue(sounds, Clips(field.Name, 9));
 			}
 		}
+	}
+
+	private static List<AudioClip> Clips(string fieldName, int count)
+	{
+		var clips = new List<AudioClip>();
+		for (int i = 0; i < count; i++)
+		{
+			clips.Add(new AudioClip { name = fieldName + i });
+		}
+		return clips;
 	}
 }
