@@ -29,7 +29,7 @@ public abstract class CandyObject : MonoBehaviour
 
 	private Renderer render;
 
-	private bool checkBurnScheduled;
+	internal bool checkBurnScheduled;
 
 	internal bool killed;
 

@@ -279,8 +279,8 @@ public class EditorGui{
             IntField("Count", ref item.Count, save);
 		    GUILayout.FlexibleSpace();
 		    GUILayout.EndHorizontal();
-			EditItemKind(getTexture2D, prefabs, ref item.ItemKind);
-			EditItemColor(getTexture2D, prefabs, item.ItemKind, ref item.Color);
+			EditItemKind(getTexture2D, prefabs, ref item.ItemKind, save);
+			EditItemColor(getTexture2D, prefabs, item.ItemKind, ref item.Color, save);
 		}
 	}
     
@@ -306,8 +306,8 @@ public class EditorGui{
             IntField("Interval", ref item.Interval, save);
 		    GUILayout.FlexibleSpace();
 		    GUILayout.EndHorizontal();
-			EditItemKind(getTexture2D, prefabs, ref item.ItemKind);
-			EditItemColor(getTexture2D, prefabs, item.ItemKind, ref item.ColorKind);
+			EditItemKind(getTexture2D, prefabs, ref item.ItemKind, save);
+			EditItemColor(getTexture2D, prefabs, item.ItemKind, ref item.ColorKind, save);
 		}
 	}
     
@@ -315,7 +315,7 @@ public class EditorGui{
 	/// Colour picker for item kinds that have a colour. The textures and the colour-to-index maps
 	/// are built once per kind and kept across frames, and ReloadTextures does not clear them.
 	/// </summary>
-	private static void EditItemColor(Func<GameObject,Texture2D> getTexture2D, GamePrefabs prefabs, ItemKind kind, ref ColorKind color) {
+	private static void EditItemColor(Func<GameObject,Texture2D> getTexture2D, GamePrefabs prefabs, ItemKind kind, ref ColorKind color, Action save) {
 		if (CandyHelper.HasColor (kind)) {
 			List<Texture> textures;
 			Dictionary<ColorKind,int> colorKindtoInt;
@@ -354,7 +354,13 @@ public class EditorGui{
 			// selected.
 			colorKindtoInt.TryGetValue(color,out c);
 			var newColor = GUILayout.SelectionGrid(c, textureArray,5);
-			intToColorKind.TryGetValue(newColor,out color);
+			ColorKind newColorKind;
+			intToColorKind.TryGetValue(newColor,out newColorKind);
+			// Only a real change is written and saved.
+			if (newColorKind != color) {
+				color = newColorKind;
+				save();
+			}
 			GUILayout.FlexibleSpace();
 			GUILayout.EndHorizontal();
 		}
@@ -365,7 +371,7 @@ public class EditorGui{
 	/// Item kind picker, limited to GetAllowedItemKindsForTarget. It builds its textures and maps
 	/// once, on first use. The parameter holds an ItemKind even though it is named color.
 	/// </summary>
-	private static void EditItemKind(Func<GameObject,Texture2D> getTexture2D, GamePrefabs prefabs, ref ItemKind color) {
+	private static void EditItemKind(Func<GameObject,Texture2D> getTexture2D, GamePrefabs prefabs, ref ItemKind color, Action save) {
 		if (countKinds == null) {
 			countKinds = new List<Texture> ();
 			kindToInt = new Dictionary<ItemKind, int> ();
@@ -388,7 +394,12 @@ public class EditorGui{
 		int c;
 		kindToInt.TryGetValue(color,out c);
 		var newColor = GUILayout.SelectionGrid(c, countKindsArray,5);
-		intToKind.TryGetValue(newColor,out color);
+		ItemKind newKind;
+		intToKind.TryGetValue(newColor,out newKind);
+		if (newKind != color) {
+			color = newKind;
+			save();
+		}
 		GUILayout.FlexibleSpace();
 		GUILayout.EndHorizontal();
 	}
@@ -913,15 +924,24 @@ public class EditorGui{
     }
     
     private static void EditOptionCustom(LevelConfig level, Action save) {
-        // Columns are limited to 1 through 9.
-        IntField("EditorNumberOfColumns", ref level.numberOfColumns, save, x => Mathf.Clamp(x, 1, 9));
+        // Columns are limited to 1 through 9. Before saving, short rows get default cells up to the
+        // visible width plus offsetX, as ShiftUp and ShiftDown pad them.
+        IntField("EditorNumberOfColumns", ref level.numberOfColumns, () => { PadRows(level); save(); }, x => Mathf.Clamp(x, 1, 9));
+    }
+
+    private static void PadRows(LevelConfig level) {
+        foreach (var row in level.rows) {
+            while (row.cells.Count < level.numberOfColumns + level.offsetX) {
+                row.cells.Add(LevelConfigBoard.GetDefaultCell());
+            }
+        }
     }
     
     private static void EditOptionsPostCustom(LevelConfig level, Action save, Func<GameObject,Texture2D> getTexture2D, GamePrefabs prefabs) {
         EditItemCount("TargetCandies", level.TargetCandies, save, getTexture2D, prefabs);
         EditItemGenerator("ItemGenerator", level.ItemGenerator, save, getTexture2D, prefabs);
 		GUILayout.Label(Localization.Get("Follow"));
-        EditItemKind(getTexture2D, prefabs, ref level.follow);
+        EditItemKind(getTexture2D, prefabs, ref level.follow, save);
     }
     
 

@@ -134,6 +134,11 @@ public class GameLogic : MonoBehaviour
 			boardChecked = false;
 			return;
 		}
+		// The pieces' deferred burn checks run first, so that nothing burns after the board is judged.
+		if (candies.Exists(c => !c.killed && c.checkBurnScheduled))
+		{
+			return;
+		}
 		loseTimer -= Time.deltaTime;
 		if (moveInProgress)
 		{
@@ -162,8 +167,8 @@ public class GameLogic : MonoBehaviour
 		}
 		else if (!boardChecked && playing)
 		{
-			boardChecked = true;
 			CheckPossibleMoves();
+			boardChecked = true;
 		}
 	}
 
@@ -657,10 +662,14 @@ public class GameLogic : MonoBehaviour
 		hint.ForEach(c => c.AnimateIn(5f));
 	}
 
+	/// <summary>
+	/// A stopped hint is chosen again once the board is settled.
+	/// </summary>
 	private void StopHint()
 	{
 		hint.ForEach(c => c.StopAnimating());
 		hint.Clear();
+		boardChecked = false;
 	}
 
 	/// <summary>

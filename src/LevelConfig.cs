@@ -144,6 +144,9 @@ public class LevelConfig : LevelConfigBoard {
 		result.Index = (int)source.GetLong("Index");
 	
 		result.TargetScore = (int)source.GetLong("TargetScore");
+		// Target scores 2 and 3 are kept as coefficients of TargetScore.
+		result.TargetScore2 = Mathf.RoundToInt(result.secondStarKoef * result.TargetScore);
+		result.TargetScore3 = Mathf.RoundToInt(result.thirdStarKoef * result.TargetScore);
 		result.author = source.GetString("author");
         result.authorEmail = source.GetString("authorEmail");
         result.id = source.GetString("id");
@@ -204,6 +207,8 @@ public class LevelConfig : LevelConfigBoard {
 		result.Add("offsetX", (long)offsetX);
 		result.Add("offsetY", (long)offsetY);
 
+		secondStarKoef = TargetScore == 0 ? 0 : (float)TargetScore2 / TargetScore;
+		thirdStarKoef = TargetScore == 0 ? 0 : (float)TargetScore3 / TargetScore;
 		result.Add("secondStarKoef", secondStarKoef);
 		result.Add("thirdStarKoef", thirdStarKoef);
 		if (TargetCandies != null)

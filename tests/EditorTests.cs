@@ -115,4 +115,35 @@ public class EditorTests
 		Run(player, "type Colours 1");
 		Assert.Equal(4, Saved().numberOfColours);
 	}
+
+	[Fact]
+	public void TheEditorsKindAndColourPickersAreSaved()
+	{
+		Player player = Open();
+		Run(player, "press Options", "press Target items/+", "press Target items/NormalRandom", "press Target items/NormalBlue5", "press Follow/BombRandom");
+		LevelConfig level = Saved();
+		Assert.Equal(ItemKind.Normal, level.TargetCandies[0].ItemKind);
+		Assert.Equal(ColorKind.Blue5, level.TargetCandies[0].Color);
+		Assert.Equal(ItemKind.Bomb, level.follow);
+	}
+
+	[Fact]
+	public void ALevelWithRaisedColumnsOpensInPlay()
+	{
+		Player player = Open();
+		Run(player, "press Options", "type Columns 9");
+		Levels.Play(file);
+		Assert.Equal(9, Levels.Row(8).Split(' ').Length);
+	}
+
+	[Fact]
+	public void TheThreeTargetScoresSurviveSaveAndLoad()
+	{
+		Player player = Open();
+		Run(player, "press Options", "type Target score 1000", "type Target score 2 1500", "type Target score 3 2000");
+		LevelConfig level = Saved();
+		Assert.Equal(new[] { 1000, 1500, 2000 }, new[] { level.TargetScore, level.TargetScore2, level.TargetScore3 });
+		Run(player, "type Target score 0");
+		Assert.Equal(0f, Saved().secondStarKoef);
+	}
 }

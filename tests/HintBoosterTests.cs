@@ -13,7 +13,7 @@ public class HintBoosterTests
 	}
 
 	[Fact]
-	public void TheBestPossibleMovePulsesUntilAPress()
+	public void TheBestPossibleMovePulsesAndAfterAPressIsChosenAgain()
 	{
 		Player player = Levels.Play(Still(ThreeGroups));
 		List<List<CandyObject>> moves = The.gameLogic.FindPossibleMoves();
@@ -23,8 +23,10 @@ public class HintBoosterTests
 		player.Command("wait 5.3");
 		Assert.NotEqual(Vector3.one, hinted.transform.localScale);
 		player.Command("chain 0,2 1,2");
-		Assert.DoesNotContain("!", Levels.Board());
 		Assert.Equal(Vector3.one, hinted.transform.localScale);
+		Assert.Equal("R R G G\nR Y! Y!j G\nB B Y! V", Levels.Board());
+		player.Command("wait 5.3");
+		Assert.NotEqual(Vector3.one, hinted.transform.localScale);
 	}
 
 	[Fact]

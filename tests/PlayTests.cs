@@ -70,6 +70,15 @@ public class PlayTests
 	}
 
 	[Fact]
+	public void TheLevelEndsOnlyOnceThePiecesPutOffLinesHaveBurnt()
+	{
+		string path = Levels.Write(new[] { "R G R", "R Y R", "R G R" }, l => { l.generateNormalCandies = false; l.WinCondition = WinCondition.Scores; l.TargetScore = 600; });
+		new Player(GameKind.Dev, path, TextWriter.Null);
+		Assert.Equal(1200, The.gameLogic.score);
+		Assert.Equal("Level complete!\nScore: 1200", IngamePopup.text);
+	}
+
+	[Fact]
 	public void EachGoalKindIsReached()
 	{
 		Player player = Levels.Play(Levels.Write(JellyBoard, l => { l.WinCondition = WinCondition.Scores; l.TargetScore = 500; }));
