@@ -594,8 +594,8 @@ public class EditorGui{
 	}
 
     /// <summary>
-    /// The view moves down by lowering offsetY. At 0 an empty row is inserted on top, and the loop
-    /// below fills it, and any short row, with default cells up to the visible width plus offsetX.
+    /// The view moves down by lowering offsetY. At 0 an empty row is inserted on top, and PadRows
+    /// fills it, and any short row, with default cells up to the visible width plus offsetX.
     /// </summary>
     public static void ShiftDown()
     {
@@ -605,6 +605,14 @@ public class EditorGui{
             var row = new Row { cells = new List<CellConfig>() };
             currentSection.rows.Insert(0, row);
         }
+        PadRows();
+    }
+
+    /// <summary>
+    /// Fills every row from offsetY with default cells up to the visible width plus offsetX.
+    /// </summary>
+    private static void PadRows()
+    {
         for (var i = currentSection.offsetY; i < currentSection.rows.Count; i++) {
             while (currentSection.rows[i].cells.Count < GetNumberOfColumnsForRow(i) + currentSection.offsetX) {
                 currentSection.rows[i].cells.Add(LevelConfigBoard.GetDefaultCell());
@@ -624,12 +632,7 @@ public class EditorGui{
             var row = new Row {cells = new List<CellConfig>()};
 	        currentSection.rows.Add(row);
 	    }
-		for (var i=currentSection.offsetY; i<currentSection.rows.Count; i++) {
-			while(currentSection.rows[i].cells.Count < GetNumberOfColumnsForRow(i) + currentSection.offsetX) {
-				currentSection.rows[i].cells.Add(LevelConfigBoard.GetDefaultCell());
-			}
-		}
-		
+		PadRows();
 	}
 
 	/// <summary>
@@ -924,17 +927,8 @@ public class EditorGui{
     }
     
     private static void EditOptionCustom(LevelConfig level, Action save) {
-        // Columns are limited to 1 through 9. Before saving, short rows get default cells up to the
-        // visible width plus offsetX, as ShiftUp and ShiftDown pad them.
-        IntField("EditorNumberOfColumns", ref level.numberOfColumns, () => { PadRows(level); save(); }, x => Mathf.Clamp(x, 1, 9));
-    }
-
-    private static void PadRows(LevelConfig level) {
-        foreach (var row in level.rows) {
-            while (row.cells.Count < level.numberOfColumns + level.offsetX) {
-                row.cells.Add(LevelConfigBoard.GetDefaultCell());
-            }
-        }
+        // Columns are limited to 1 through 9. Before saving, PadRows gives the rows the new columns.
+        IntField("EditorNumberOfColumns", ref level.numberOfColumns, () => { PadRows(); save(); }, x => Mathf.Clamp(x, 1, 9));
     }
     
     private static void EditOptionsPostCustom(LevelConfig level, Action save, Func<GameObject,Texture2D> getTexture2D, GamePrefabs prefabs) {
