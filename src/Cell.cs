@@ -161,7 +161,7 @@ public class Cell
                 case ItemKind.None: // already have a candy
                     break;
                 default:
-                    Debug.Log("Unknown type " + cellConfig.startItem);
+                    Debug.Log("Unknown type " + kind);
                     break;
             }
         }

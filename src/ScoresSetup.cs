@@ -29,6 +29,7 @@ public static class ScoresSetup
 			case ItemKind.Key:
 			case ItemKind.Lock:
 			case ItemKind.StarEffect:
+			case ItemKind.Cross:
 			case ItemKind.Normal:
 				return GetNormalScore(burnKind, index);
 			case ItemKind.Chocolate:

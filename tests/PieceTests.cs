@@ -37,6 +37,12 @@ public class PieceTests
 		player.Command("chain 0,1 1,1 1,2");
 		Assert.Equal("GC4", At(1, 0));
 		Assert.Equal("YC4", At(2, 1));
+
+		player = Levels.Play(Still("R| R G", "G R Y", "Y B G"));
+		((NormalCandy)The.gameLogic.GetCell(0, 0).candy).AddBurnEffect(BurnEffect.Horizontal);
+		Assert.Equal("Rx", At(0, 0));
+		player.Command("chain 0,0 1,0 1,1");
+		Assert.Equal(1200, The.gameLogic.score);
 	}
 
 	[Fact]
