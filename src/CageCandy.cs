@@ -39,14 +39,14 @@ public class CageCandy : LivesCandy
 		// The preview is cleared before redrawing, or the text would subtract the hit twice.
 		CancelNotifyBurn();
 		SetText();
-		bool flag = lives == 0;
+		bool broken = lives == 0;
 		// A hit that does not break the cage still counts as a neighbour kill, so nearby pieces
 		// react to it.
-		if (!flag)
+		if (!broken)
 		{
 			The.gameLogic.OnNeighbourKilled(Cell.column, Cell.row);
 		}
-		return flag;
+		return broken;
 	}
 
 	public override ItemKind GetKind()

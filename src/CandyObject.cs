@@ -35,7 +35,7 @@ public abstract class CandyObject : MonoBehaviour
 
 	private float velocity;
 
-	private int lastvecolityFrame;
+	private int lastVelocityFrame;
 
 	private Vector3 lastDirection;
 
@@ -69,7 +69,7 @@ public abstract class CandyObject : MonoBehaviour
 		{
 			if (animator == null)
 			{
-				material.SetColor("_TintColor", (!value) ? new Color(0.5f, 0.5f, 0.5f, 0.5f) : new Color(1f, 1f, 1f, 0.5f));
+				material.SetColor("_TintColor", value ? new Color(1f, 1f, 1f, 0.5f) : new Color(0.5f, 0.5f, 0.5f, 0.5f));
 			}
 			else
 			{
@@ -84,8 +84,8 @@ public abstract class CandyObject : MonoBehaviour
 		{
 			if (animator == null)
 			{
-				iTween.ScaleTo(base.gameObject, Vector3.zero, 0.8f);
-				UnityEngine.Object.Instantiate(GamePrefabs.instance.starParticles, base.transform.position, Quaternion.identity);
+				iTween.ScaleTo(gameObject, Vector3.zero, 0.8f);
+				Instantiate(GamePrefabs.instance.starParticles, transform.position, Quaternion.identity);
 			}
 			else
 			{
@@ -174,11 +174,11 @@ public abstract class CandyObject : MonoBehaviour
 	protected void ManualStart(Cell cell)
 	{
 		animator = GetComponentInChildren<Animator>();
-		render = base.transform.GetComponentInChildren<Renderer>();
+		render = transform.GetComponentInChildren<Renderer>();
 		material = render.material;
 		material.shader = GamePrefabs.instance.ObjectsShader;
-		initialScale = base.transform.localScale;
-		base.gameObject.AddComponent<CandyObjectTouch>();
+		initialScale = transform.localScale;
+		gameObject.AddComponent<CandyObjectTouch>();
 		SetCell(cell, null, true, false);
 		// Takes the velocity of the piece below so a newly spawned piece keeps pace with the
 		// falling column.
@@ -187,7 +187,7 @@ public abstract class CandyObject : MonoBehaviour
 		{
 			velocity = neighbour.velocity;
 		}
-		base.name = string.Format("{0}x{1} {2} {3} {4}", cell.column, cell.row, GetKind(), GetColor(), nameIndex++);
+		name = string.Format("{0}x{1} {2} {3} {4}", cell.column, cell.row, GetKind(), GetColor(), nameIndex++);
 		The.gameLogic.OnCreateCandy(this);
 		// The jelly cell flag is moved onto the piece, so the cell turns Normal and the jelly
 		// travels with the candy.
@@ -216,18 +216,18 @@ public abstract class CandyObject : MonoBehaviour
 		while (true)
 		{
 			// Pulses between 1/1.2 and 1.2 times the resting scale, 0.8 s each way.
-			Vector3 newScale = initialScale * 1.2f;
-			Vector3 newScale2 = initialScale / 1.2f;
+			Vector3 largeScale = initialScale * 1.2f;
+			Vector3 smallScale = initialScale / 1.2f;
 			Timer t = new Timer(0.8f);
 			while (!t.IsEnded())
 			{
-				base.transform.localScale = Vector3.Lerp(newScale2, newScale, t.GetCompletePercent());
+				transform.localScale = Vector3.Lerp(smallScale, largeScale, t.GetCompletePercent());
 				yield return null;
 			}
 			t = new Timer(0.8f);
 			while (!t.IsEnded())
 			{
-				base.transform.localScale = Vector3.Lerp(newScale, newScale2, t.GetCompletePercent());
+				transform.localScale = Vector3.Lerp(largeScale, smallScale, t.GetCompletePercent());
 				yield return null;
 			}
 			yield return null;
@@ -243,7 +243,7 @@ public abstract class CandyObject : MonoBehaviour
 			StopCoroutine("AnimateCoroutine");
 			if (!killed && !needToKill && animated)
 			{
-				base.transform.localScale = initialScale;
+				transform.localScale = initialScale;
 			}
 		}
 		animated = false;
@@ -274,7 +274,7 @@ public abstract class CandyObject : MonoBehaviour
 		// Only logs and still overwrites; the displaced candy loses its cell link.
 		if (Cell != null && Cell.candy != null && Cell.candy != this)
 		{
-			UnityEngine.Debug.LogError(string.Concat("Replacing candy ", Cell.candy, " with ", this, " at ", newCell));
+			Debug.LogError("Replacing candy " + Cell.candy + " with " + this + " at " + newCell);
 		}
 		Cell = newCell;
 		Cell.candy = this;
@@ -299,7 +299,7 @@ public abstract class CandyObject : MonoBehaviour
 		Action callback = delegate
 		{
 			SetReadyTrue();
-			base.transform.localPosition = Cell.localPosition;
+			transform.localPosition = Cell.localPosition;
 			// If the piece is still likely to fall, the burn check is deferred so a match is not
 			// scored mid-fall.
 			if (MaybeWillFallDown() || CanFallDiagonal() || CanFallDown())
@@ -315,18 +315,18 @@ public abstract class CandyObject : MonoBehaviour
 				onReady();
 			}
 		};
-		float num = Vector3.Distance(Cell.localPosition, base.transform.localPosition);
+		float distance = Vector3.Distance(Cell.localPosition, transform.localPosition);
 		// Under 0.01 units the piece is treated as already in place and finishes at once.
-		if (num > 0.01f)
+		if (distance > 0.01f)
 		{
 			SetReadyFalse();
 			if (forced)
 			{
-				StartCoroutine(Fly(callback, Cell.localPosition - base.transform.localPosition));
+				StartCoroutine(Fly(callback, Cell.localPosition - transform.localPosition));
 			}
 			else
 			{
-				StartCoroutine(Drop(bounce, callback, Cell.localPosition - base.transform.localPosition));
+				StartCoroutine(Drop(bounce, callback, Cell.localPosition - transform.localPosition));
 			}
 		}
 		else
@@ -368,7 +368,7 @@ public abstract class CandyObject : MonoBehaviour
 		float path = 0f;
 		// Velocity carries over only when the previous move ended on the last frame, giving
 		// continuous falls.
-		if (lastvecolityFrame + 1 < Time.frameCount)
+		if (lastVelocityFrame + 1 < Time.frameCount)
 		{
 			velocity = 0f;
 		}
@@ -389,7 +389,7 @@ public abstract class CandyObject : MonoBehaviour
 			{
 				break;
 			}
-			base.transform.localPosition += direction * currentPath;
+			transform.localPosition += direction * currentPath;
 			velocity += 40f * Time.deltaTime;
 			CheckCollision();
 			yield return null;
@@ -399,7 +399,7 @@ public abstract class CandyObject : MonoBehaviour
 		{
 			yield break;
 		}
-		base.transform.localPosition = Cell.localPosition;
+		transform.localPosition = Cell.localPosition;
 		bool canFallDiagonal = CanFallDiagonal();
 		bool canFallDown = CanFallDown();
 		bool maybeWillFallDown = MaybeWillFallDown();
@@ -409,7 +409,7 @@ public abstract class CandyObject : MonoBehaviour
 		{
 			path = 0f;
 			// Rebounds at 15% of landing speed and the same gravity returns it to the cell.
-			velocity = 0f - velocity * 0.15f;
+			velocity = -velocity * 0.15f;
 			while (true)
 			{
 				float currentPath = velocity * Time.deltaTime;
@@ -418,17 +418,17 @@ public abstract class CandyObject : MonoBehaviour
 				{
 					break;
 				}
-				base.transform.localPosition += direction * currentPath;
+				transform.localPosition += direction * currentPath;
 				velocity += 40f * Time.deltaTime;
 				yield return null;
 			}
 		}
-		lastvecolityFrame = Time.frameCount;
+		lastVelocityFrame = Time.frameCount;
 		if (Cell == null)
 		{
 			yield break;
 		}
-		base.transform.localPosition = Cell.localPosition;
+		transform.localPosition = Cell.localPosition;
 		callback();
 	}
 
@@ -453,20 +453,20 @@ public abstract class CandyObject : MonoBehaviour
 			{
 				break;
 			}
-			base.transform.localPosition += direction * currentPath;
+			transform.localPosition += direction * currentPath;
 			yield return null;
 		}
 		if (Cell == null)
 		{
 			yield break;
 		}
-		base.transform.localPosition = Cell.localPosition;
-		lastvecolityFrame = Time.frameCount;
+		transform.localPosition = Cell.localPosition;
+		lastVelocityFrame = Time.frameCount;
 		if (Cell == null)
 		{
 			yield break;
 		}
-		base.transform.localPosition = Cell.localPosition;
+		transform.localPosition = Cell.localPosition;
 		callback();
 	}
 
@@ -477,7 +477,7 @@ public abstract class CandyObject : MonoBehaviour
 			// Speed is capped at that of the piece just below, so pieces falling together never
 			// overlap.
 			Cell cell = The.gameLogic.GetCell(Cell.column, Cell.row + 1);
-			if (cell != null && cell.candy != null && cell.candy != this && Vector3.Distance(base.transform.localPosition, cell.candy.transform.localPosition) < 0.8f)
+			if (cell != null && cell.candy != null && cell.candy != this && Vector3.Distance(transform.localPosition, cell.candy.transform.localPosition) < 0.8f)
 			{
 				velocity = Math.Min(velocity, cell.candy.velocity);
 			}
@@ -578,8 +578,8 @@ public abstract class CandyObject : MonoBehaviour
 			{
 				return false;
 			}
-			Cell cell2 = The.gameLogic.GetCell(Cell.column + dx, Cell.row + dy);
-			MoveToCell(cell2, null, false, false);
+			Cell targetCell = The.gameLogic.GetCell(Cell.column + dx, Cell.row + dy);
+			MoveToCell(targetCell, null, false, false);
 			return true;
 		}
 		return false;
@@ -650,11 +650,11 @@ public abstract class CandyObject : MonoBehaviour
 		// Guards against a second kill and against an already destroyed object.
 		if (killed)
 		{
-			UnityEngine.Debug.LogWarning("Already killed?");
+			Debug.LogWarning("Already killed?");
 		}
 		else if (this == null)
 		{
-			UnityEngine.Debug.LogWarning("Already killed");
+			Debug.LogWarning("Already killed");
 		}
 		else
 		{
@@ -682,7 +682,7 @@ public abstract class CandyObject : MonoBehaviour
 		}
 		else
 		{
-			base.transform.localScale = Vector3.zero;
+			transform.localScale = Vector3.zero;
 		}
 		// Waits one second for the death effect, then for any locks taken meanwhile to be
 		// released.
@@ -691,16 +691,16 @@ public abstract class CandyObject : MonoBehaviour
 		{
 			yield return null;
 		}
-		iTween.Stop(base.gameObject);
+		iTween.Stop(gameObject);
 		CheckLocks();
-		UnityEngine.Object.Destroy(base.gameObject);
+		Destroy(gameObject);
 	}
 
 	private void CheckLocks()
 	{
 		if (IsLocked())
 		{
-			UnityEngine.Debug.LogError("StopAllCoroutines on locked " + this);
+			Debug.LogError("StopAllCoroutines on locked " + this);
 		}
 	}
 
@@ -718,7 +718,7 @@ public abstract class CandyObject : MonoBehaviour
 				{
 					lastNormalSound = Time.frameCount;
 					// Color values are 1-based in this table.
-					SoundUtils.PlaySound(SoundFxManager.instance.NormalBurn[(int)GetColor() - 1]);
+					SoundUtils.PlaySound(SoundFxManager.instance.NormalBurn[(int)GetColor() - CellConfig.ColorOffset]);
 				}
 				break;
 			case ItemKind.HorizontalEffect:
@@ -751,7 +751,7 @@ public abstract class CandyObject : MonoBehaviour
 			// A piece whose cell points elsewhere is orphaned and is removed with no effect.
 			if (!killed && Cell.candy != this)
 			{
-				UnityEngine.Debug.LogError("Unknown candy " + this);
+				Debug.LogError("Unknown candy " + this);
 				CandyKill(true, true, false);
 			}
 		}
@@ -891,7 +891,7 @@ public abstract class CandyObject : MonoBehaviour
 	{
 		if (IsLocked() || IsLockedSoft())
 		{
-			UnityEngine.Debug.LogWarning("Destroying locked candy " + this);
+			Debug.LogWarning("Destroying locked candy " + this);
 		}
 	}
 
@@ -917,7 +917,7 @@ public abstract class CandyObject : MonoBehaviour
 
 	protected virtual void AddScore(BurnKind burnKind, int index)
 	{
-		The.gameLogic.AddScoreNoMult(ScoresSetup.GetScore(GetKind(), burnKind, index), base.gameObject, GetColor());
+		The.gameLogic.AddScoreNoMult(ScoresSetup.GetScore(GetKind(), burnKind, index), gameObject, GetColor());
 	}
 
 	public virtual bool Fit(ItemCount target)
@@ -962,15 +962,15 @@ public abstract class CandyObject : MonoBehaviour
 
 	public virtual void AddMovingJelly()
 	{
-		GameObject gameObject = NGUITools.AddChild(base.gameObject, GamePrefabs.instance.movingJelly);
-		if (gameObject != null)
+		GameObject jellyObject = NGUITools.AddChild(gameObject, GamePrefabs.instance.movingJelly);
+		if (jellyObject != null)
 		{
-			movingJelly = gameObject.AddComponent<MovingJelly>();
+			movingJelly = jellyObject.AddComponent<MovingJelly>();
 			movingJelly.ManualStart(this);
 		}
 		else
 		{
-			UnityEngine.Debug.LogError("movin jelly not found!");
+			Debug.LogError("movin jelly not found!");
 		}
 	}
 

@@ -63,55 +63,55 @@ public class Chocolate : CandyObject
 		anyChocolateKilled = true;
 		The.gameLogic.TotalNoOfChocolate--;
 		SoundUtils.PlaySound(SoundFxManager.instance.ChocolateDestoryed);
-		UnityEngine.Object.Instantiate(GamePrefabs.instance.chocolateParticles, base.transform.position, Quaternion.identity);
+		Instantiate(GamePrefabs.instance.chocolateParticles, transform.position, Quaternion.identity);
 	}
 
 	public static void SpawnChocolate()
 	{
-		UnityEngine.Object[] array = FindObjectsOfType(typeof(Chocolate));
+		var chocolates = FindObjectsOfType(typeof(Chocolate));
 		// A set so that a piece next to two chocolates is counted once in the random pick.
-		HashSet<CandyObject> hashSet = new HashSet<CandyObject>();
-		foreach (Chocolate chocolate in array)
+		HashSet<CandyObject> edible = new HashSet<CandyObject>();
+		foreach (Chocolate chocolate in chocolates)
 		{
 			if (!chocolate.CanSpread())
 			{
 				continue;
 			}
 			GameLogic.XY[] neighbours = GameLogic.Neighbours4;
-			foreach (GameLogic.XY xY in neighbours)
+			foreach (GameLogic.XY offset in neighbours)
 			{
-				CandyObject neighbour = chocolate.Cell.GetNeighbour(xY.x, xY.y);
+				CandyObject neighbour = chocolate.Cell.GetNeighbour(offset.x, offset.y);
 				// Normal candy is preferred; other edible pieces are taken only when no normal
 				// candy borders chocolate.
 				if (CanEat(neighbour) && neighbour is NormalCandy)
 				{
-					hashSet.Add(neighbour);
+					edible.Add(neighbour);
 				}
 			}
 		}
-		if (hashSet.Count == 0)
+		if (edible.Count == 0)
 		{
-			foreach (Chocolate chocolate2 in array)
+			foreach (Chocolate chocolate in chocolates)
 			{
-				if (!chocolate2.CanSpread())
+				if (!chocolate.CanSpread())
 				{
 					continue;
 				}
 				GameLogic.XY[] neighbours = GameLogic.Neighbours4;
-				foreach (GameLogic.XY xY2 in neighbours)
+				foreach (GameLogic.XY offset in neighbours)
 				{
-					CandyObject neighbour2 = chocolate2.Cell.GetNeighbour(xY2.x, xY2.y);
-					if (CanEat(neighbour2))
+					CandyObject neighbour = chocolate.Cell.GetNeighbour(offset.x, offset.y);
+					if (CanEat(neighbour))
 					{
-						hashSet.Add(neighbour2);
+						edible.Add(neighbour);
 					}
 				}
 			}
 		}
-		if (hashSet.Count > 0)
+		if (edible.Count > 0)
 		{
-			int index = UnityEngine.Random.Range(0, hashSet.Count);
-			CandyObject candyObject = new List<CandyObject>(hashSet)[index];
+			int index = UnityEngine.Random.Range(0, edible.Count);
+			CandyObject candyObject = new List<CandyObject>(edible)[index];
 			Cell cell = candyObject.Cell;
 			// Removed without score or effect so the chocolate appears to take over the cell.
 			candyObject.KillSilent(true, false);

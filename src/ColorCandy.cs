@@ -23,7 +23,7 @@ public abstract class ColorCandy : BaseColorCandy
 	public override bool CanContinueChain(List<CandyObject> chain)
 	{
 		// Blocked cells break a chain; the first piece sets the colour and the rest must match it.
-		return base.Cell.IsUnblocked() && (chain.Count == 0 || GetColor() == chain[0].GetColor());
+		return Cell.IsUnblocked() && (chain.Count == 0 || GetColor() == chain[0].GetColor());
 	}
 
 	public override bool FitColor(ColorKind checkColor)

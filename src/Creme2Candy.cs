@@ -11,7 +11,7 @@ internal class Creme2Candy : AbstractCremeCandy
 		Cell cell = Cell;
 		if (cell == null)
 		{
-			UnityEngine.Debug.LogError("Cell = null");
+			Debug.LogError("Cell = null");
 		}
 		Kill();
 		cell.AddCremeCandy(null);

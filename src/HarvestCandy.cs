@@ -82,23 +82,23 @@ public class HarvestCandy : CandyObject
 		{
 			return CheckFallDiagonal();
 		}
-		int num = 1;
-		int num2 = ((fallDirection == FallDirection.Left) ? (-1) : ((fallDirection == FallDirection.Right) ? 1 : 0));
-		if (num2 == 0)
+		int dy = 1;
+		int dx = fallDirection == FallDirection.Left ? -1 : fallDirection == FallDirection.Right ? 1 : 0;
+		if (dx == 0)
 		{
 			return false;
 		}
-		if (CanFallDiagonalRaw(num2, num))
+		if (CanFallDiagonalRaw(dx, dy))
 		{
-			Cell cell = The.gameLogic.GetCell(Cell.column, Cell.row + num);
+			Cell cell = The.gameLogic.GetCell(Cell.column, Cell.row + dy);
 			// Same settle check as the base diagonal fall, so items don't slide into a column that
 			// is still moving.
 			if (cell != null && cell.candy != null && !cell.candy.IsUnlockedAndReadyOnProgress())
 			{
 				return false;
 			}
-			Cell cell2 = The.gameLogic.GetCell(Cell.column + num2, Cell.row + num);
-			MoveToCell(cell2, null, false, false);
+			Cell targetCell = The.gameLogic.GetCell(Cell.column + dx, Cell.row + dy);
+			MoveToCell(targetCell, null, false, false);
 			return true;
 		}
 		return false;
