@@ -82,9 +82,9 @@ public class Cell
     /// Centres columns on x = 0 and grows rows downward; with 9 columns, column 0 is at x = -4 and
     /// column 8 at x = 4.
     /// </summary>
-    public static Vector3 GetTargetPosition(int columnn, int row)
+    public static Vector3 GetTargetPosition(int column, int row)
     {
-        return new Vector3(columnn - (The.level.numberOfColumns - 1) * 0.5f, -row);
+        return new Vector3(column - (The.level.numberOfColumns - 1) * 0.5f, -row);
     }
 
     /// <summary>

@@ -74,8 +74,8 @@ public class MovingJelly : MonoBehaviour
 	/// </summary>
 	public static void CheckMovingJelly()
 	{
-		var things = FindObjectsOfType(typeof(MovingJelly));
-		foreach (MovingJelly movingJelly in things)
+		var jellies = FindObjectsOfType(typeof(MovingJelly));
+		foreach (MovingJelly movingJelly in jellies)
 		{
 			if (movingJelly == null || !movingJelly.CanSpread())
 				continue;
